@@ -13,15 +13,8 @@ public static class GamePlay {
 			var words = line.Split(' ', 2, StringSplitOptions.RemoveEmptyEntries);
 			var over = words.Length > 1 ? GameObject.Find(words[1]) : null;
 			switch (words.FirstOrDefault()) {
-				case "wait":
-					for (int i = (int)Math.Round(double.Parse(words[1], CultureInfo.InvariantCulture) * 60); i > 0; i--) {
-						Host.Frame();
-					}
-					break;
-				case "tap":
-					Host.Frame(Press.Down, over);
-					Host.Frame(Press.Up);
-					break;
+				case "wait": Wait(double.Parse(words[1], CultureInfo.InvariantCulture)); break;
+				case "tap": Tap(over); break;
 				case "down": Host.Frame(Press.Down, over); break;
 				case "up": Host.Frame(Press.Up); break;
 				case "leave": Host.Frame(Press.Leave); break;
@@ -37,6 +30,18 @@ public static class GamePlay {
 	public static void Start() {
 		Host.levels["GamePlay"] = Build;
 		Host.Boot("GamePlay");
+	}
+
+	public static void Wait(double seconds) {
+		for (int i = (int)Math.Round(seconds * 60); i > 0; i--) {
+			Host.Frame();
+		}
+	}
+
+	// A press over the object given, or over empty space, and its release a frame later.
+	public static void Tap(GameObject over) {
+		Host.Frame(Press.Down, over);
+		Host.Frame(Press.Up);
 	}
 
 	static void Build() {

@@ -21,16 +21,9 @@ public class GameTests {
 		return text;
 	}
 
-	static void Wait(double seconds) {
-		for (int i = (int)Math.Round(seconds * 60); i > 0; i--) {
-			Host.Frame();
-		}
-	}
+	static void Wait(double seconds) => GamePlay.Wait(seconds);
 
-	static void Tap(string name = null) {
-		Host.Frame(Press.Down, name == null ? null : GameObject.Find(name));
-		Host.Frame(Press.Up);
-	}
+	static void Tap(string name = null) => GamePlay.Tap(name == null ? null : GameObject.Find(name));
 
 	static void Play() {
 		Wait(2.1);
