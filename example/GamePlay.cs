@@ -74,7 +74,7 @@ public static class GamePlay {
 			handler.balls[i] = ball.transform;
 		}
 
-		Button("soundbutton", "soundon", "soundoff", main, "SoundButoon").dontreturnnormalstate = true;
+		Button("soundbutton", "soundoff", "soundon", main, "SoundButoon").dontreturnnormalstate = true;
 		Button("moregames", "more", "more_pressed", main, "MoreGames");
 		Button("rate", null, null, main, "RateGame");
 		Button("restart", null, null, null, null).levelName = "GamePlay";

@@ -70,10 +70,10 @@ public class ActionBtn : MonoBehaviour
 	{ 
 		transform.localScale = initialscale;
 		if (normal != null && currentimage) {
-			spriteRenderer.sprite = actived;
+			spriteRenderer.sprite = normal;
 			currentimage = !currentimage;
 		} else if (actived != null && !currentimage) {
-			spriteRenderer.sprite = normal;
+			spriteRenderer.sprite = actived;
 			currentimage = !currentimage;
 		}
 		PlaySound();
@@ -109,12 +109,9 @@ public class ActionBtn : MonoBehaviour
         }
 		// A null levelName also passes this check, so LoadLevel would get null.
 		if (levelName != string.Empty) {
-		    // The clip may already have played above, so one release can play it twice.
-		    PlaySound();
 			Application.LoadLevel (levelName);
 
 		} else if (targetobject != null) {
-            PlaySound();
             targetobject.SendMessage (methodname);
 
 		}
