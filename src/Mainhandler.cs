@@ -8,7 +8,7 @@ public class Mainhandler : MonoBehaviour {
     public Transform [] balls;
 
     public int increaseSpeed;
-    float translation;
+    float elapsed;
     public float newballtime;
     int time;
     public TextMesh scorelabel;
@@ -33,22 +33,22 @@ public class Mainhandler : MonoBehaviour {
       
 
         
-        translation += Time.deltaTime ;
+        elapsed += Time.deltaTime ;
         // The label must hold a number or float.Parse throws. Score 20 gives 0.8 s between balls,
         // floored at 0.7 s from score 30.
-        float timer = 1.0f - (float.Parse (this.scorelabel.text)*0.01f);
-        if (timer < 0.7) {
-            timer = 0.7f;
+        float interval = 1.0f - (float.Parse (this.scorelabel.text)*0.01f);
+        if (interval < 0.7) {
+            interval = 0.7f;
         }
-        if (translation > timer) {
-            funct ();
-            translation = 0;
+        if (elapsed > interval) {
+            SpawnBall ();
+            elapsed = 0;
         }
 
 
 	}
 
-    void funct() {
+    void SpawnBall() {
         // The int overload excludes the upper bound, so indices 0 to 2 match three prefabs.
         randomBallGeneration = Random.Range(0, 3);
         Instantiate(balls[randomBallGeneration], new Vector3(0, 6,1), Quaternion.identity);
