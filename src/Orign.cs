@@ -7,7 +7,7 @@ public class Orign : MonoBehaviour {
 
     public float speed;
     public int triangleColour;
-    float maxRotation;
+    float rotationSteps;
     int score;
     /// <summary>
     /// Static so balls and buttons can read it; 0 = waiting, 1 = playing, 10 = over.
@@ -57,7 +57,7 @@ public class Orign : MonoBehaviour {
 
             // Adds the number of fixed steps needed for a 120 degree turn: speed 10 gives 12
             // steps.
-            maxRotation = maxRotation + 120/this.speed;
+            rotationSteps = rotationSteps + 120/this.speed;
 
             triangleColourChange();
             GetComponent<AudioSource>().clip = teleportSound[0];
@@ -78,11 +78,11 @@ public class Orign : MonoBehaviour {
 
     void FixedUpdate()
     {
-        if (maxRotation>0)
+        if (rotationSteps>0)
         {
             // Turns by speed degrees each fixed step until the queued steps are used up.
             transform.Rotate(0,0,this.speed);
-            maxRotation--;
+            rotationSteps--;
 
         }
     }
