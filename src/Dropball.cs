@@ -36,9 +36,8 @@ public class Dropball : MonoBehaviour {
 
      
 
-		Vector3 temp = transform.position;
 		// Reports once at y -2, then the ball is destroyed below -2.65.
-		if(temp.y<-2 && !collionDetected)
+		if(transform.position.y<-2 && !collionDetected)
         {
 			GameObject.Find ("Orign").GetComponent<Orign> ().BallCollisionDetected (balltype);
             collionDetected = true;
