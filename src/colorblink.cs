@@ -4,10 +4,10 @@ using UnityEngine;
 /// Fades the material alpha back and forth between about 0.1 and 0.9.
 /// </summary>
 public class colorblink : MonoBehaviour {
-	bool maxthreshhold;
+	bool rising;
 	bool minthreshold;
-	float colorvalue;
-	float currentvalue;
+	float targetAlpha;
+	float alpha;
 
 
 	// Use this for initialization
@@ -22,16 +22,16 @@ public class colorblink : MonoBehaviour {
 			GetComponent<Renderer>().material.color.r, 
 			GetComponent<Renderer>().material.color.g,
 			GetComponent<Renderer>().material.color.b,
-			currentvalue);
-		if (currentvalue>0.9f&&maxthreshhold) {
-			colorvalue = 0;
-			maxthreshhold = false;
-		} else if (currentvalue<0.1f&&!maxthreshhold) {
-			colorvalue = 1;
-			maxthreshhold = true;
+			alpha);
+		if (alpha>0.9f&&rising) {
+			targetAlpha = 0;
+			rising = false;
+		} else if (alpha<0.1f&&!rising) {
+			targetAlpha = 1;
+			rising = true;
 		}
 		// Eases towards the target at rate 2 per second, so the turning thresholds sit inside 0
 		// and 1.
-		currentvalue = Mathf.Lerp (currentvalue, colorvalue, Time.deltaTime*2);
+		alpha = Mathf.Lerp (alpha, targetAlpha, Time.deltaTime*2);
 	}
 }
