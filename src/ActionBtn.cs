@@ -20,7 +20,7 @@ public class ActionBtn : MonoBehaviour
 	//private area
 	private SpriteRenderer spriteRenderer;
 	private Vector3 initialscale;
-	private bool currentimage;
+	private bool showingActived;
 	private bool ready;
 
 	// Use this for initialization
@@ -63,18 +63,18 @@ public class ActionBtn : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Toggle mode: each release flips between the two sprites using currentimage, which starts
+	/// Toggle mode: each release flips between the two sprites using showingActived, which starts
 	/// false.
 	/// </summary>
 	void DontReturnToNormalStateUp ()
 	{ 
 		transform.localScale = initialscale;
-		if (normal != null && currentimage) {
+		if (normal != null && showingActived) {
 			spriteRenderer.sprite = normal;
-			currentimage = !currentimage;
-		} else if (actived != null && !currentimage) {
+			showingActived = !showingActived;
+		} else if (actived != null && !showingActived) {
 			spriteRenderer.sprite = actived;
-			currentimage = !currentimage;
+			showingActived = !showingActived;
 		}
 		PlaySound();
 
